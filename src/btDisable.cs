@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class btDisable : MonoBehaviour {
+
+	public btDisable () {}
+
+	/// <summary>
+	/// Unpauses before hiding; a null argument throws after the unpause.
+	/// </summary>
+	public void Disable (GameObject objectToDisable) {
+		Game.manager.isPaused = false;
+		objectToDisable.SetActive (false);
+	}
+}
