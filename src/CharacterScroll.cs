@@ -91,6 +91,7 @@ public class CharacterScroll : MonoBehaviour
             if (charNumbers[i] == thisCharNumber)
             {
                 firstCharPosition = charPositions[i];
+                nextCharNumber = i;
             }
         }
 
@@ -155,8 +156,8 @@ public class CharacterScroll : MonoBehaviour
     {
         if (canScroll)
         {
-            // At either end of the list neither branch runs, so nextCharNumber keeps its previous
-            // value and the scroll re-targets the last position.
+            // At either end of the list neither branch runs, so nextCharNumber keeps the index of the
+            // character shown (set in Start or by the last move) and that character stays.
             if (nextPosition.x < 0 && currentChar > 0)
             {
                 nextCharNumber = currentChar - 1;
@@ -189,6 +190,11 @@ public class CharacterScroll : MonoBehaviour
     {
         while (mainCamera.backgroundColor != newColor)
         {
+            // A fade to a character no longer shown gives way to the newer one.
+            if (newColor != CharDetails.color[currentChar])
+            {
+                yield break;
+            }
             // The lerp factor grows each frame (about 3 per second) instead of staying fixed, so
             // after roughly a third of a second it reaches 1 and the colours become equal, ending
             // the loop.
@@ -204,8 +210,8 @@ public class CharacterScroll : MonoBehaviour
 
     void RefreshUI()
     {
-        // Each refresh starts a new colour coroutine without stopping earlier ones, so several can
-        // blend at once.
+        // Each refresh starts a new colour coroutine; an earlier one still running stops once its
+        // character is no longer shown.
         StartCoroutine(ChangeBackgroundColor(CharDetails.color[currentChar]));
 
         charSpecs.GetComponent<Animation>().Play();

@@ -28,7 +28,7 @@ public struct Vector3
     // Equal when closer than the engine's tolerance.
     public static bool operator ==(Vector3 a, Vector3 b) => Length(a - b) < 1e-5f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-    public override string ToString() => $"({x}, {y}, {z})";
+    public override string ToString() => $"({x:0.###}, {y:0.###}, {z:0.###})";
 
     static float Length(Vector3 v) => (float)Math.Sqrt(v.x * v.x + v.y * v.y + v.z * v.z);
 
@@ -84,7 +84,7 @@ public struct Color
     public static bool operator ==(Color x, Color y) =>
         (x.r - y.r) * (x.r - y.r) + (x.g - y.g) * (x.g - y.g) + (x.b - y.b) * (x.b - y.b) < 1e-10f;
     public static bool operator !=(Color x, Color y) => !(x == y);
-    public override string ToString() => $"RGB({r}, {g}, {b})";
+    public override string ToString() => $"RGB({r:0.###}, {g:0.###}, {b:0.###})";
 }
 
 public static class Mathf
