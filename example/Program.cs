@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -7,7 +8,9 @@ using UnityEngine;
 /// </summary>
 public static class Program {
 
-	const string Usage = "commands: set KEY N | select | key A|D | swipe DX | weapons | wait S";
+	const string Usage = "commands: set KEY N | select | key A|D | swipe DX | weapons | wait S | duel X Z LIFE | enemy X Z RANGE LIFE | journal X Z | shoot N POWER | tile FLAG... | pause | close";
+
+	static readonly string[] duelCommands = { "enemy", "journal", "shoot", "tile", "pause", "close" };
 
 	static string open;
 
@@ -26,6 +29,9 @@ public static class Program {
 	}
 
 	static string Run (string[] words) {
+		if (open != "duel" && duelCommands.Contains (words [0])) {
+			return "open a duel first: duel X Z LIFE";
+		}
 		switch (words [0]) {
 		case "set":
 			PlayerPrefs.SetInt (words [1], int.Parse (words [2]));
@@ -44,6 +50,28 @@ public static class Program {
 		case "wait":
 			Scenes.Wait (float.Parse (words [1]));
 			break;
+		case "duel":
+			Scenes.Duel (int.Parse (words [1]), int.Parse (words [2]), int.Parse (words [3]));
+			open = "duel";
+			break;
+		case "enemy":
+			Scenes.Enemy (int.Parse (words [1]), int.Parse (words [2]), int.Parse (words [3]), int.Parse (words [4]));
+			break;
+		case "journal":
+			Scenes.Journal (int.Parse (words [1]), int.Parse (words [2]));
+			break;
+		case "shoot":
+			Scenes.Shoot (int.Parse (words [1]), int.Parse (words [2]));
+			break;
+		case "tile":
+			Scenes.Tile (words.Skip (1).ToArray ());
+			break;
+		case "pause":
+			Scenes.Pause ();
+			break;
+		case "close":
+			Scenes.Close ();
+			break;
 		default:
 			return Usage;
 		}
@@ -58,6 +86,15 @@ public static class Program {
 		if (open == "weapons") {
 			Transform weapon = Scenes.weaponSelector.transform, upgrade = Scenes.upgradeSelector.transform;
 			return $"weapon highlight {weapon.position} scale {weapon.localScale}; upgrade highlight {upgrade.position} scale {upgrade.localScale}";
+		}
+		if (open == "duel") {
+			Level level = Level.manager;
+			string[] themes = { "characterLevel", "bank", "city", "mine", "desert" };
+			bool[] named = { level.newCharacterLevel, level.newBank, level.newCity, level.newMine, level.newDesert };
+			return $"player life {Player.controller.lifeCount} tile {Player.controller.currentPlayerTile}\n"
+				+ string.Concat (Scenes.enemies.Select ((e, i) => $"enemy {i + 1} tile {e.currentEnemyTile} life {e.lifeCount}{(Scenes.Fallen (e) ? " fallen" : "")}\n"))
+				+ $"enemyCount {level.enemyCount}; free tiles [{string.Join (" ", level.freeTiles)}]; gates {(level.gates.Any (g => g.activeSelf) ? "closed" : "open")}; journal {level.journal.Count}; blood {Scenes.OnGround ("blood")}; loot {Scenes.OnGround ("loot")}\n"
+				+ $"new theme [{string.Join (" ", themes.Where ((theme, i) => named [i]))}]; paused {Game.manager.isPaused}; killed {Stats.manager.killedBandits} (on second chance {Stats.manager.killedBanditsOnSecondChance}); shooting {(GameEvents.manager.shootingStarted ? "begun" : "not begun")}";
 		}
 		return "no scene open";
 	}

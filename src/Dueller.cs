@@ -61,6 +61,7 @@ public class Dueller : MonoBehaviour
 	void Start ()
 	{
 		Level.manager.enemyCount += 1;
+		Level.manager.targetList.Add (transform);
 		player = Player.controller;
 		mesh = transform.GetChild (0);
 		bang = transform.GetChild (1);
@@ -115,9 +116,9 @@ public class Dueller : MonoBehaviour
 	{
 		Debug.Log ("Calculating!");
 		int direction = targetAlignment ();
-		newRotation (direction);		
 		if (isTargetOnRange () != 0) {
-			Attack (0);
+			StartCoroutine (Rotate (newRotation (direction), direction));
+			StartCoroutine (Attack (0));
 		} 
 	}	
 
