@@ -80,7 +80,7 @@ public class DuelTests {
 		Assert.Equal (3, Scenes.OnGround ("loot"));
 		Assert.Equal (1, Stats.manager.killedBandits);
 		Scenes.Wait (1);
-		Assert.False (level.gates.Any (gate => gate.activeSelf));
+		Assert.DoesNotContain (level.gates, gate => gate.activeSelf);
 	}
 
 	[Fact]
@@ -93,7 +93,7 @@ public class DuelTests {
 		Assert.True (level.gates.All (gate => gate.activeSelf));
 		Scenes.Shoot (2, 1);
 		Scenes.Wait (1);
-		Assert.False (level.gates.Any (gate => gate.activeSelf));
+		Assert.DoesNotContain (level.gates, gate => gate.activeSelf);
 	}
 
 	[Fact]
