@@ -37,9 +37,12 @@ public static class Program {
 			PlayerPrefs.SetInt (words [1], int.Parse (words [2]));
 			break;
 		case "select":
+			Scenes.Select ();
+			open = "select";
+			break;
 		case "weapons":
-			open = words [0];
-			if (open == "select") Scenes.Select (); else Scenes.Weapons ();
+			Scenes.Weapons ();
+			open = "weapons";
 			break;
 		case "key":
 			Scenes.Key (Enum.Parse<KeyCode> (words [1], true));
