@@ -170,10 +170,12 @@ public static class Scenes {
 		Wait (1);
 	}
 
-	// One touch that begins, moves dx pixels along x and ends.
+	// One touch that begins, moves dx pixels along x and ends; with dx 0, a tap that never moves.
 	public static void Swipe (float dx) {
 		Touch (300, TouchPhase.Began);
-		Touch (300 + dx, TouchPhase.Moved);
+		if (dx != 0) {
+			Touch (300 + dx, TouchPhase.Moved);
+		}
 		Touch (300 + dx, TouchPhase.Ended);
 		Wait (1);
 	}

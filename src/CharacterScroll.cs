@@ -124,6 +124,7 @@ public class CharacterScroll : MonoBehaviour
             {
                 case TouchPhase.Began:
                     startPos = touch.position;
+                    direction = Vector2.zero;
                     directionChosen = false;
                     break;
                 case TouchPhase.Moved:
@@ -135,9 +136,8 @@ public class CharacterScroll : MonoBehaviour
                     break;
             }
 
-            // A tap with no Moved phase reuses the previous direction, and a zero x counts as a
-            // swipe to the left.
-            if (directionChosen)
+            // A tap, with no movement along x, scrolls nothing.
+            if (directionChosen && direction.x != 0)
             {
                 // Swiping left moves to the next character, the opposite of the A key.
                 if (direction.x < 0)

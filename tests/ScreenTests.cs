@@ -40,9 +40,11 @@ public class CharacterScreenTests {
 	}
 
 	[Fact]
-	public void SwipeLeftShowsTheNextCharacterAndSwipeRightThePrevious () {
+	public void SwipeLeftShowsTheNextCharacterSwipeRightThePreviousAndATapNone () {
 		CharacterScroll scroll = Open (1);
 		Scenes.Swipe (-120);
+		Assert.Equal (2, scroll.currentChar);
+		Scenes.Swipe (0);
 		Assert.Equal (2, scroll.currentChar);
 		Scenes.Swipe (120);
 		Scenes.Swipe (120);
