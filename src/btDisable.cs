@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class btDisable : MonoBehaviour {
 
-	public btDisable () {}
-
 	/// <summary>
 	/// Unpauses before hiding; a null argument throws after the unpause.
 	/// </summary>
