@@ -84,10 +84,10 @@ public class Dueller : MonoBehaviour
 			sharpMoveOdds = 4;
 			fireRate = 0.6f;
 			movementInterval = Random.Range (0.65f, 0.8f);
-			int randomPistolss = Random.Range (0, 3);
-			if (randomPistolss == 0) {
+			int randomPistol = Random.Range (0, 3);
+			if (randomPistol == 0) {
 				attackSound = "pistol03";
-			} else if (randomPistolss == 1) {
+			} else if (randomPistol == 1) {
 				attackSound = "pistol04";
 			} else {
 				attackSound = "pistol05";
