@@ -209,13 +209,13 @@ public class Dueller : MonoBehaviour
 	{
 
 		if (currentEnemyTile.x < player.currentPlayerTile.x) {
-			StartCoroutine (Rotate (new Vector3 (0, 90, 0), 2, false));
+			StartCoroutine (Rotate (rotateLeft, 2, false));
 		} else if (currentEnemyTile.x > player.currentPlayerTile.x) {
-			StartCoroutine (Rotate (new Vector3 (0, -90, 0), 1, false));
+			StartCoroutine (Rotate (rotateRight, 1, false));
 		} else if (currentEnemyTile.z > player.currentPlayerTile.z) {
 			StartCoroutine (Rotate (new Vector3 (0, -180, 0), 3, false));
 		} else {
-			StartCoroutine (Rotate (new Vector3 (0, 0, 0), 4, false));
+			StartCoroutine (Rotate (rotateBack, 4, false));
 		}
 		if (player.lifeCount > 0) {
 			StartCoroutine (Attack (fireRate)); 
