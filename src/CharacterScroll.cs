@@ -152,17 +152,17 @@ public class CharacterScroll : MonoBehaviour
         }
     }
 
-    IEnumerator MoveScroll(Vector3 nextPosition, int level = 3)
+    IEnumerator MoveScroll(Vector3 scrollDirection, int level = 3)
     {
         if (canScroll)
         {
             // At either end of the list neither branch runs, so nextCharNumber keeps the index of the
             // character shown (set in Start or by the last move) and that character stays.
-            if (nextPosition.x < 0 && currentChar > 0)
+            if (scrollDirection.x < 0 && currentChar > 0)
             {
                 nextCharNumber = currentChar - 1;
             }
-            else if (nextPosition.x > 0 && currentChar < characterCount - 1)
+            else if (scrollDirection.x > 0 && currentChar < characterCount - 1)
             {
                 nextCharNumber = currentChar + 1;
             }
