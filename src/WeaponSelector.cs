@@ -42,10 +42,10 @@ public class WeaponSelector : MonoBehaviour {
 		if (upgradeSelector){
 
 			// Upgrade level 0 hides the highlight at zero scale, and level 1 maps to upgrades[0].
-			int u = PlayerPrefs.GetInt ("wu");
-			if (u > 0){
+			int upgradeLevel = PlayerPrefs.GetInt ("wu");
+			if (upgradeLevel > 0){
 				transform.localScale = Vector3.one;
-				transform.position = upgrades [u-1].position;
+				transform.position = upgrades [upgradeLevel-1].position;
 			}
 			else {
 				transform.localScale = Vector3.zero;
